@@ -29,18 +29,16 @@ public class DossierScript : MonoBehaviour {
 	}
 	
 	public void ShowImage(int i) {
-		// The index is clamped to Length, not Length - 1, but OnGUI draws nothing for an
-		// out-of-range index.
-		if(i > images.Length) i = images.Length;
+		// An index past the end shows the last image.
+		if(i >= images.Length) i = images.Length - 1;
 		if(i < 0) i = 0;
 		image_index = i;
 	}
 	
 	public void NextImage() {
 		int index = image_index + 1;
-		// Wraps past the last image back to 0; with an empty images array the modulo divides by
-		// zero.
-		index = index % images.Length;
+		// Wraps past the last image back to 0.
+		if(index >= images.Length) index = 0;
 		ShowImage(index);
 	}
 	

@@ -95,10 +95,10 @@ public class GunController : MonoBehaviour {
 	}
 
 	public void ZoomOut() {
-		zoomedIn = false;
 		// Level 1 divides by 2^0, so zooming out restores the default field of view and
-		// sensitivity; zoomedIn is cleared first so later SetZoomLevel calls stay unzoomed.
+		// sensitivity; zoomedIn is cleared after it so later SetZoomLevel calls stay unzoomed.
 		ZoomIn(1);
+		zoomedIn = false;
 	}
 
 	public void Update () {
@@ -117,6 +117,7 @@ public class GunController : MonoBehaviour {
 		
 		Camera camera = transform.Find("Main Camera").camera;
 		if (Physics.Raycast(camera.transform.position, camera.transform.TransformDirection(Vector3.forward), out hit, 10000, layerMask)) {
+			Debug.Log("Hit " + hit.transform.name + " at " + hit.distance);
 		}
 	}
 
