@@ -271,8 +271,12 @@ namespace UnityEngine {
 		internal static void Run(IEnumerator routine) {
 			if (!routine.MoveNext()) return;
 			int started = frame;
-			float at = Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : 0);
-			waiting.Add((routine, routine.Current is WaitForSeconds ? () => Time.time >= at : () => frame > started));
+			Func<bool> due = () => frame > started;
+			if (routine.Current is WaitForSeconds wait) {
+				float at = Time.time + wait.seconds;
+				due = () => Time.time >= at;
+			}
+			waiting.Add((routine, due));
 		}
 
 		static void Send(string message, bool onlyEnabled) {
