@@ -47,12 +47,15 @@ public class GunController : MonoBehaviour {
 	}
 	
 	public System.Collections.IEnumerator mouseDown() {
+		// A right-click while the rifle is still coming up is ignored.
+		if(gun_coming_up) yield break;
 		if(down) {
+			gun_coming_up = true;
 			Gun.animation.Play ("Bring_Up");
 			// The scope only appears once the raise animation has finished playing.
 			yield return new WaitForSeconds(Gun.animation["Bring_Up"].length);
 			Scope(true);
-			gun_coming_up = true;
+			gun_coming_up = false;
 		}
 		else {
 			Scope(false);

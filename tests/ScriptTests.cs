@@ -60,10 +60,13 @@ public class ScriptTests {
 	public void Fire2RaisesTheRifleIntoTheScopeAfterTheClipAndLowersIt() {
 		Frame("Fire2");
 		Assert.Equal("Bring_Up", gun.Gun.animation.played);
-		Frame(frames: 3);
+		// A second click while the rifle comes up is ignored, so the next one lowers it.
+		Frame();
+		Frame("Fire2");
+		Frame();
 		Assert.False(Reticle.enabled || Panel.enabled);
 		Assert.True(RifleModel.enabled);
-		Frame(frames: 3);
+		Frame(frames: 5);
 		Assert.True(Reticle.enabled && Panel.enabled);
 		Assert.False(RifleModel.enabled);
 		AssertView(60, 1);
