@@ -62,8 +62,7 @@ public class ScriptTests {
 		Assert.Equal("Bring_Up", gun.Gun.animation.played);
 		// A second click while the rifle comes up is ignored, so the next one lowers it.
 		Frame();
-		Frame("Fire2");
-		Frame();
+		Press("Fire2");
 		Assert.False(Reticle.enabled || Panel.enabled);
 		Assert.True(RifleModel.enabled);
 		Frame(frames: 5);
