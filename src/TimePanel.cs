@@ -13,7 +13,7 @@ public enum selectedField {
 	SECOND,
 	ZOOM
 };
-/* DÈCLARATION OF THE TIMEPANEL CLASS */
+/* DECLARATION OF THE TIMEPANEL CLASS */
 [Serializable]
 public class TimePanel : MonoBehaviour {
 	// style for the gui
@@ -70,11 +70,11 @@ public class TimePanel : MonoBehaviour {
 	public Rect nextRect(Rect prevRect, string s, bool vertical) {
 		// Rect is a struct, so this comparison is never true and the line has no effect.
 		if(prevRect == null) prevRect = new Rect(0,0,0,0);
-		Vector2 pos = style.CalcSize(new GUIContent(s));
+		Vector2 size = style.CalcSize(new GUIContent(s));
 		// Vertical placement starts a new row below the previous element, aligned to its left
 		// edge; otherwise the element follows to the right.
-		if(vertical) return new Rect(prevRect.x,prevRect.y + prevRect.height,pos.x,pos.y);
-		else return new Rect(prevRect.x + prevRect.width,prevRect.y,pos.x,pos.y);
+		if(vertical) return new Rect(prevRect.x,prevRect.y + prevRect.height,size.x,size.y);
+		else return new Rect(prevRect.x + prevRect.width,prevRect.y,size.x,size.y);
 	}
 	
 	/* GETS THE DEFAULT STYLE FOR ANY FIELD, OR THE SELECTED STYLE IF THAT FIELD IS SELECTED */
@@ -110,9 +110,9 @@ public class TimePanel : MonoBehaviour {
 	public void printZoomInfo() {
 		//create strings
 		string str = "x" + GetZoomLevel();
-		Vector2 pos = style.CalcSize (new GUIContent(str));
+		Vector2 size = style.CalcSize (new GUIContent(str));
 		// create rect to allow placement of elements
-		Rect rect = new Rect(Screen.width - pos.x, Screen.height - pos.y, pos.x, pos.y);
+		Rect rect = new Rect(Screen.width - size.x, Screen.height - size.y, size.x, size.y);
 		// print to overlay
 		GUI.Label (rect, str, GetStyle (selectedField.ZOOM));
 	}
