@@ -87,14 +87,14 @@ public class GunController : MonoBehaviour {
 		ZoomIn(zoomLevel);
 	}
 
-	public void ZoomIn(int l) {
+	public void ZoomIn(int level) {
 		zoomedIn = true;
 		// Each zoom level halves the field of view: with the default 60 degrees, level 1 gives 60,
 		// level 2 gives 30 and level 3 gives 15.
-		transform.Find("Main Camera").camera.fieldOfView = (float) (fieldOfView / Math.Pow(2, l - 1));
+		transform.Find("Main Camera").camera.fieldOfView = (float) (fieldOfView / Math.Pow(2, level - 1));
 		// Sensitivity is halved per level along with the field of view, so aiming speed stays
 		// matched to the image scale; level 3 gives 1/4 of the base sensitivity.
-		this.SetMouseSensitivity((float) (sensitivity / Math.Pow(2, l - 1)));
+		this.SetMouseSensitivity((float) (sensitivity / Math.Pow(2, level - 1)));
 	}
 
 	public void ZoomOut() {

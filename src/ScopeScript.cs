@@ -13,8 +13,8 @@ public class ScopeScript : MonoBehaviour {
 	/// Shows or hides the reticle and the time panel together, so the panel's Update and OnGUI run
 	/// only while scoped.
 	/// </summary>
-	public void Scope(dynamic b) {
-		if(b) {
+	public void Scope(dynamic show) {
+		if(show) {
 			((GUIElement) transform.Find("Reticle").GetComponent(typeof(GUIElement))).enabled = true;
 			((TimePanel) transform.Find("Scope Info").GetComponent(typeof(TimePanel))).enabled = true;
 		}
