@@ -68,8 +68,6 @@ public class TimePanel : MonoBehaviour {
 		return nextRect(prevRect,s,false);
 	}
 	public Rect nextRect(Rect prevRect, string s, bool vertical) {
-		// Rect is a struct, so this comparison is never true and the line has no effect.
-		if(prevRect == null) prevRect = new Rect(0,0,0,0);
 		Vector2 size = style.CalcSize(new GUIContent(s));
 		// Vertical placement starts a new row below the previous element, aligned to its left
 		// edge; otherwise the element follows to the right.
