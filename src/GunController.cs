@@ -46,7 +46,7 @@ public class GunController : MonoBehaviour {
 		}
 	}
 	
-	public System.Collections.IEnumerator mouseDown() {
+	public IEnumerator mouseDown() {
 		// A right-click while the rifle is still coming up is ignored.
 		if(gun_coming_up) yield break;
 		if(down) {
