@@ -60,7 +60,6 @@ public class GunController : MonoBehaviour {
 		else {
 			Scope(false);
 			Gun.animation.Play ("Put_Away");
-			gun_coming_up = false;
 		}
 		// Each right-click toggles between raising and lowering, starting with raising.
 		down = !down;
